@@ -18,12 +18,12 @@ public class ConstrainMotion : MonoBehaviour
 		// Copy our current velocity into v
 		var v = transform.InverseTransformDirection(rigidbody.velocity);
 
-		// Remove any motion restrained axes from the current velocity
-		if (!xMotion) v.x = 0;
+		// Clear the free axes, so only the restrained axes' motion stays in v
+		if (xMotion) v.x = 0;
 		// Only the locked components stay in v. Subtracting v cancels just those and leaves the
 		// free axes untouched.
-		if (!yMotion) v.y = 0;
-		if (!zMotion) v.z = 0;
+		if (yMotion) v.y = 0;
+		if (zMotion) v.z = 0;
 
 		// Modify our velocity by adding - v so that the axes that we restrained motion on have a
 		// velocity of 0 and the rest of the axes are unchanged.

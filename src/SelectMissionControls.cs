@@ -178,8 +178,8 @@ public class SelectMissionControls : MonoBehaviour
 			if(launchMission)
 				return;
 						
-			// Actions fire on button release; the order sets priority when buttons overlap, so the
-			// exit dialog buttons win over the exit button and the arrows.
+			// Actions fire on button release; the order sets priority when buttons overlap, so while
+			// the exit dialog is open its buttons win over the exit button and the arrows.
 			if( Input.GetMouseButtonUp(0) )
 			{			
 				if(guiOptions.HitTest(Input.mousePosition) && guiOptions.enabled)
@@ -188,14 +188,14 @@ public class SelectMissionControls : MonoBehaviour
 					return;
 				}
 				else
-				if(guiExitConfirmed.HitTest(Input.mousePosition))
+				if(guiExitConfirmed.HitTest(Input.mousePosition) && guiExitConfirmed.enabled)
 				{				
 					preferencesControllerInstance.Synchronize();	
 					Application.LoadLevel("iDrone");
 					return;
 				}
 				else
-				if(guiExitCancelled.HitTest(Input.mousePosition))
+				if(guiExitCancelled.HitTest(Input.mousePosition) && guiExitCancelled.enabled)
 				{					
 					guiAreYouSure.enabled = false;
 					guiExitCancelled.enabled = false;
