@@ -267,7 +267,7 @@ public static class Scenes
 		foreach(Vector3 p in new[] { new Vector3(0, 5, 900), new Vector3(0, 5, 1100), new Vector3(-300, 5, 1200) })
 			Add<AutoAmmoDump>("ammoDump").transform.position = p;
 		// The last waypoint lies far from the others.
-		foreach(Vector3 p in new[] { new Vector3(500, 0, 0), new Vector3(500, 0, 300), new Vector3(500, 0, 700), new Vector3(5000, 0, 5000) })
+		foreach(Vector3 p in new[] { new Vector3(500, 0, 0), new Vector3(500, 0, 300), new Vector3(800, 0, 500), new Vector3(5000, 0, 5000) })
 			Add<AutoTruckWayPoint>("truckWaypoint").transform.position = p;
 
 		EnemyController enemy = Add<EnemyController>("enemy");
