@@ -47,7 +47,6 @@ namespace UnityEngine
 		internal bool live, kept;
 		internal bool isActive = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;

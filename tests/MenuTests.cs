@@ -119,6 +119,7 @@ public class MenuTests : WorldTest
 		Load("iDrone");
 		Assert.Equal(0.5f, PreferencesController.effectsVolume, 3);
 		Assert.Equal(0.25f, PreferencesController.musicVolume, 3);
+		Assert.Equal(0.25f, Music().GetVolume(), 3);
 		Assert.False(PreferencesController.showTargetBeacon);
 		Assert.True(PreferencesController.infiniteMissiles && PreferencesController.showTargetLight);
 
