@@ -47,6 +47,21 @@ public static class Program
 		foreach(GUITexture gui in UnityEngine.Object.FindObjectsOfType(typeof(GUITexture)))
 			if(gui.enabled)
 				Console.WriteLine("  " + gui.name + ": " + (gui.texture ? gui.texture.name : "no texture"));
+		// The models in view: the awards screen's medals and the drone select screen's drone.
+		foreach(ViewAwardsControls awards in UnityEngine.Object.FindObjectsOfType(typeof(ViewAwardsControls)))
+		{
+			foreach(GameObject medal in awards.awardMedals)
+				PrintMedal(medal);
+			PrintMedal(awards.finalMedal);
+		}
+		foreach(SelectDroneControls select in UnityEngine.Object.FindObjectsOfType(typeof(SelectDroneControls)))
+			foreach(GameObject drone in select.droneModels)
+				if(drone.active)
+					Console.WriteLine("  drone " + drone.name);
+		if(GameObject.Find("Options"))
+			Console.WriteLine("options panel open");
+		foreach(LightScript laser in UnityEngine.Object.FindObjectsOfType(typeof(LightScript)))
+			Console.WriteLine("target marker at " + laser.plane.position);
 		AudioSource music = ((MusicController) MusicController.theControllerInstance).audio;
 		Console.WriteLine("effects volume " + AudioListener.volume.ToString("0.00"));
 		Console.WriteLine("music " + music.clip.name + (music.isPlaying ? " playing" : " stopped") + " at " + music.volume.ToString("0.00"));
@@ -54,5 +69,14 @@ public static class Program
 		foreach(string change in World.log)
 			Console.WriteLine("  " + change);
 		World.log.Clear();
+	}
+
+	// A medal whose own object is active, with its face's texture and alpha where it has one.
+	static void PrintMedal(GameObject medal)
+	{
+		if(!medal.active)
+			return;
+		Material face = ((Renderer) medal.GetComponentsInChildren(typeof(MeshRenderer), true)[0]).material;
+		Console.WriteLine("  medal " + medal.name + (face.mainTexture ? ": " + face.mainTexture.name + " at alpha " + face.color.a.ToString("0.##") : ""));
 	}
 }
