@@ -89,7 +89,7 @@ public class Globals : MonoBehaviour
 		// First we check if there are any other instances conflicting
 		if(theControllerInstance && this != theControllerInstance) {
 			// If that is the case, we destroy other instances
-			Destroy(theControllerInstance);
+			Destroy(theControllerInstance.gameObject);
 		}
 
 		// Here we save our singleton instance

@@ -7,10 +7,10 @@ public class MusicController : MonoBehaviour
     
 	public void Awake()
 	{
-        // Only one instance is kept: a newer one destroys the earlier component and stays alive
-        // across scene loads, so music continues between scenes.
+        // Only one instance is kept: a newer one destroys the earlier one's object, and with it its
+        // audio source, and stays alive across scene loads, so music continues between scenes.
         if(theControllerInstance != null && this != theControllerInstance)
-            UnityEngine.Object.Destroy((UnityEngine.Object) theControllerInstance);
+            UnityEngine.Object.Destroy(((MusicController) theControllerInstance).gameObject);
           
         UnityEngine.Object.DontDestroyOnLoad(this);
         theControllerInstance = this;

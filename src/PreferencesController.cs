@@ -24,9 +24,9 @@ public class PreferencesController : MonoBehaviour
 	public void Awake()
 	{
 		// Only one instance is kept, as with the music controller: a newer one destroys the
-		// earlier component and stays alive across scene loads.
+		// earlier one's object and stays alive across scene loads.
 		if(theControllerInstance != null && this != theControllerInstance)
-			UnityEngine.Object.Destroy((UnityEngine.Object) theControllerInstance);
+			UnityEngine.Object.Destroy(((PreferencesController) theControllerInstance).gameObject);
 
 		UnityEngine.Object.DontDestroyOnLoad(this);
 		theControllerInstance = this;

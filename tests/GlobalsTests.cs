@@ -29,7 +29,7 @@ public class GlobalsTests : WorldTest
 
 		// Back on the main menu a new Globals replaces the first and reuses the live controllers.
 		Load("iDrone");
-		Assert.False(first);
+		Assert.False(first.gameObject);
 		Assert.Same(first.preferencesControllerInstance, Globals.theControllerInstance.preferencesControllerInstance);
 		Assert.Same(first.musicControllerInstance, Globals.theControllerInstance.musicControllerInstance);
 		Assert.Single(Object.FindObjectsOfType(typeof(PreferencesController)));
@@ -53,6 +53,10 @@ public class GlobalsTests : WorldTest
 		Assert.Equal(66, GlobalsController.getForwardForce("B"));
 		Assert.Equal(55, GlobalsController.getForwardForce("C"));
 		Assert.Equal("MacOSX", GlobalsController.theControllerInstance.currentPlatform);
+		// A newer one replaces it, object and all.
+		GlobalsController first = GlobalsController.theControllerInstance;
+		World.Build(() => new GameObject("GlobalsController").AddComponent<GlobalsController>());
+		Assert.False(first.gameObject);
 	}
 
 	[Fact]
@@ -72,6 +76,11 @@ public class GlobalsTests : WorldTest
 		Assert.True(music && music.audio.isPlaying);
 		Assert.Equal("selectMusic", music.audio.clip.name);
 		Assert.Single(Object.FindObjectsOfType(typeof(MusicController)));
+
+		// A newer controller, as a scene that holds one brings, replaces the kept one, object and all.
+		Object.Instantiate(Globals.theControllerInstance.musicControllerPrefab);
+		Assert.False(music.gameObject);
+		Assert.Single(Object.FindObjectsOfType(typeof(AudioSource)));
 	}
 
 	[Fact]
@@ -89,8 +98,12 @@ public class GlobalsTests : WorldTest
 		PreferencesController.showTargetBeacon = false;
 		PreferencesController.selectedDrone = "Reaper";
 		PreferencesController.haveMedal3 = true;
-		((PreferencesController)PreferencesController.theControllerInstance).Synchronize();
+		PreferencesController kept = (PreferencesController)PreferencesController.theControllerInstance;
+		kept.Synchronize();
 		Assert.Contains("selectedDrone\tReaper", File.ReadAllText(prefs));
+		// A newer controller replaces the kept one, object and all.
+		Object.Instantiate(Globals.theControllerInstance.preferencesControllerPrefab);
+		Assert.False(kept.gameObject);
 
 		NewWorld();
 		Load("iDrone");
