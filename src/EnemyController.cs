@@ -27,15 +27,18 @@ public class EnemyController : MonoBehaviour {
     }
 
     public IEnumerator Patrol() {
+        var position = transform.position;
         while (true) {
             
-            var randomTarget = AutoTarget.FindRandom();
-            var position = randomTarget.transform.localPosition;
-            var rotation = randomTarget.transform.localRotation;
-            // Local values are copied, so the world pose matches the point only when both share a
-            // parent.
-            transform.localPosition = position;
-            transform.localRotation = rotation;
+            // A new random point is picked once the last one is within reach.
+            if (Vector3.Distance(transform.position, position) <= pickNextWaypointDistance) {
+                var randomTarget = AutoTarget.FindRandom();
+                position = randomTarget.transform.position;
+            }
+            // Turns toward the point at rotationSpeed and moves to it at speed units a second.
+            var rotation = Quaternion.LookRotation(position - transform.position);
+            transform.rotation = Quaternion.Slerp(transform.rotation, rotation, rotationSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, position, speed * Time.deltaTime);
 
             // Only x and z come from the enemy's world position; the marker keeps its own height.
             var x = GetComponent<Transform>().position.x;
@@ -48,7 +51,7 @@ public class EnemyController : MonoBehaviour {
             pos2.z = z;
             miniMapItem.position = pos2;
 
-            // Waits one frame, so a new random point is picked every frame.
+            // Waits one frame between steps.
             yield return null;
         }
     }

@@ -39,6 +39,12 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		// A step of at most maxDistanceDelta toward target, stopping on it.
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 d = target - current;
+			return d.magnitude <= maxDistanceDelta ? target : current + d.normalized * maxDistanceDelta;
+		}
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
@@ -74,6 +80,17 @@ namespace UnityEngine
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+
+		// The part t, from 0 to 1, of the shorter turn from a to b.
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Math.Clamp(t, 0, 1);
+			float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w, sign = dot < 0 ? -1 : 1;
+			double angle = Math.Acos(Math.Min(1, dot * sign));
+			if (angle < 1e-4) return b;
+			float wa = (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle)), wb = sign * (float)(Math.Sin(t * angle) / Math.Sin(angle));
+			return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
+		}
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{

@@ -303,21 +303,31 @@ public class PlayTests : WorldTest
 	}
 
 	[Fact]
-	public void TheEnemyTakesARandomTargetsPlaceEveryFrame()
+	public void TheEnemyWalksAtItsSpeedTurningToARandomTargetAndPicksAnotherThere()
 	{
 		EnemyController enemy = Find<EnemyController>();
 		AutoTarget[] targets = All<AutoTarget>();
-		for(int i = 0; i < targets.Length; i++)
-			targets[i].transform.rotation = Quaternion.Euler(0, 40 * i, 0);
+		enemy.transform.rotation = Quaternion.Euler(0, -90, 0);
+		Vector3 start = enemy.transform.position, facing = enemy.transform.forward;
+		World.Frame();
+		// One step at its speed toward a target, and a part of the turn to face it.
+		Vector3 step = enemy.transform.position - start;
+		Assert.Equal(enemy.speed * World.frameTime, step.magnitude, 4);
+		AutoTarget goal = targets.Single(t => Vector3.Distance((t.transform.position - start).normalized, step.normalized) < 0.001f);
+		Assert.InRange(Vector3.Dot(enemy.transform.forward, step.normalized), Vector3.Dot(facing, step.normalized) + 0.01f, 0.5f);
+		Near(new Vector3(enemy.transform.position.x, 300, enemy.transform.position.z), enemy.miniMapItem.position);
+
+		// Faster, it reaches that target and walks on to others, never more than a step a frame.
+		enemy.speed = 600;
 		var visited = new HashSet<AutoTarget>();
-		for(int i = 0; i < 20; i++)
+		for(int i = 0; i < 1200; i++)
 		{
+			Vector3 before = enemy.transform.position;
 			World.Frame();
-			AutoTarget at = targets.Single(t => Vector3.Distance(t.transform.localPosition, enemy.transform.localPosition) < 0.01f);
-			visited.Add(at);
-			Near(at.transform.forward, enemy.transform.forward);
-			Near(new Vector3(enemy.transform.position.x, 300, enemy.transform.position.z), enemy.miniMapItem.position);
+			Assert.True(Vector3.Distance(before, enemy.transform.position) < 10.01f);
+			visited.UnionWith(targets.Where(t => Vector3.Distance(t.transform.position, enemy.transform.position) <= enemy.pickNextWaypointDistance));
 		}
+		Assert.Contains(goal, visited);
 		Assert.True(visited.Count > 1);
 	}
 
