@@ -294,6 +294,9 @@ public class SelectDroneControls : MonoBehaviour {
 				guiExitConfirmed.enabled      = true;
 				return;
 			}
+			// A tap inside the open dialog, off its buttons, reaches nothing beneath it.
+			if(guiAreYouSure.HitTest(Input.mousePosition) && guiAreYouSure.enabled)
+				return;
 			
 			if(guiLeftArrow.HitTest(Input.mousePosition) && guiLeftArrow.enabled) {
 				// Hide the current model before changing the index, so the previous one does not

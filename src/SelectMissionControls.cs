@@ -211,6 +211,12 @@ public class SelectMissionControls : MonoBehaviour
 					return;
 				}
 				else
+				// A tap inside the open dialog, off its buttons, reaches nothing beneath it.
+				if(guiAreYouSure.HitTest(Input.mousePosition) && guiAreYouSure.enabled)
+				{
+					return;
+				}
+				else
 				if(guiLeftArrow.HitTest(Input.mousePosition) && guiLeftArrow.enabled)
 				{
 					leftArrowDown = false;
