@@ -52,15 +52,13 @@ public class AutoTruckWayPoint : MonoBehaviour
     [ContextMenu("Update Truck Waypoints")]
     public void UpdateTruckWaypoints()
     {
-        AutoTruckWayPoint instance = this;
-        instance.RebuildTruckWaypointList();
+        this.RebuildTruckWaypointList();
         return;
     }
 
     public void Awake()
     {
-        AutoTruckWayPoint instance = this;
-        instance.RebuildTruckWaypointList();
+        this.RebuildTruckWaypointList();
         return;
     }
 
@@ -72,11 +70,10 @@ public class AutoTruckWayPoint : MonoBehaviour
 
     public void OnDrawGizmosSelected()
     {
-        AutoTruckWayPoint instance = this;
         // Builds the list in the editor when no Awake has filled it yet.
         if (AutoTruckWayPoint.truckwaypoints.length == 0)
         {
-            instance.RebuildTruckWaypointList();
+            this.RebuildTruckWaypointList();
         }
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.connected);
         while (enumerator.MoveNext())
@@ -123,18 +120,16 @@ public class AutoTruckWayPoint : MonoBehaviour
     /// </summary>
     public void RecalculateConnectedTruckWaypoints()
     {
-        AutoTruckWayPoint instance = this;
-        instance.connected = new Array();
-        AutoTruckWayPoint nextPoint = null;
-        nextPoint = instance.FindNext(this, null);
+        this.connected = new Array();
+        AutoTruckWayPoint nextPoint = this.FindNext(this, null);
         if (nextPoint)
         {
-            instance.connected.Add(nextPoint);
+            this.connected.Add(nextPoint);
             // Excluding the first pick yields the second nearest.
-            nextPoint = instance.FindNext(this, nextPoint);
+            nextPoint = this.FindNext(this, nextPoint);
             if (nextPoint)
             {
-                instance.connected.Add(nextPoint);
+                this.connected.Add(nextPoint);
             }
         }
         return;
