@@ -90,14 +90,12 @@ public class AutoAmmoDump : MonoBehaviour
     /// </summary>
     public static void RandomizeAmmoDumps()
     {
-        int swapIndex = default(int);
-        AutoAmmoDump temp = null;
         checked
         {
             for (int i = 0; i < AutoAmmoDump.AmmoDumps.length; i++)
             {
-                swapIndex = UnityEngine.Random.Range(0, AutoAmmoDump.AmmoDumps.length);
-                temp = (AutoAmmoDump)RuntimeServices.Coerce(AutoAmmoDump.AmmoDumps[i], typeof(AutoAmmoDump));
+                int swapIndex = UnityEngine.Random.Range(0, AutoAmmoDump.AmmoDumps.length);
+                AutoAmmoDump temp = (AutoAmmoDump)RuntimeServices.Coerce(AutoAmmoDump.AmmoDumps[i], typeof(AutoAmmoDump));
                 AutoAmmoDump.AmmoDumps[i] = AutoAmmoDump.AmmoDumps[swapIndex];
                 AutoAmmoDump.AmmoDumps[swapIndex] = temp;
             }

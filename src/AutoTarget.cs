@@ -51,9 +51,7 @@ public class AutoTarget : MonoBehaviour
             AutoTarget current = (AutoTarget)RuntimeServices.Coerce(enumerator.Current, typeof(AutoTarget));
             float distance = Vector3.Distance(current.transform.position, pos);
             UnityRuntimeServices.Update(enumerator, current);
-            int isDestroyed = current.destroyed;
-            UnityRuntimeServices.Update(enumerator, current);
-            if (distance >= minDistance || isDestroyed != 0)
+            if (distance >= minDistance || current.destroyed != 0)
             {
                 continue;
             }
@@ -97,14 +95,12 @@ public class AutoTarget : MonoBehaviour
     /// </summary>
     public static void RandomizeTargets()
     {
-        int swapIndex = default(int);
-        AutoTarget temp = null;
         checked
         {
             for (int i = 0; i < AutoTarget.targets.length; i++)
             {
-                swapIndex = UnityEngine.Random.Range(0, AutoTarget.targets.length);
-                temp = (AutoTarget)RuntimeServices.Coerce(AutoTarget.targets[i], typeof(AutoTarget));
+                int swapIndex = UnityEngine.Random.Range(0, AutoTarget.targets.length);
+                AutoTarget temp = (AutoTarget)RuntimeServices.Coerce(AutoTarget.targets[i], typeof(AutoTarget));
                 AutoTarget.targets[i] = AutoTarget.targets[swapIndex];
                 AutoTarget.targets[swapIndex] = temp;
             }
@@ -125,7 +121,7 @@ public class AutoTarget : MonoBehaviour
         while (enumerator.MoveNext())
         {
             AutoTarget current = (AutoTarget)RuntimeServices.Coerce(enumerator.Current, typeof(AutoTarget));
-            current.RecalculateConnectedtargets();
+            current.RecalculateConnectedTargets();
             UnityRuntimeServices.Update(enumerator, current);
         }
         return;
@@ -186,7 +182,7 @@ public class AutoTarget : MonoBehaviour
     /// <summary>
     /// Adds each other target whose connecting capsule, of radius 0.25, overlaps no collider.
     /// </summary>
-    public void RecalculateConnectedtargets()
+    public void RecalculateConnectedTargets()
     {
         this.connected = new Array();
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(AutoTarget.targets);
