@@ -20,7 +20,7 @@ public class EnemyController : MonoBehaviour {
     public Transform target;
     public Transform miniMapItem;
 
-    float lastShot = 10 * -1;
+    float lastShot = -10;
 
     void Start() {
         StartCoroutine(Patrol());
@@ -41,15 +41,10 @@ public class EnemyController : MonoBehaviour {
             transform.position = Vector3.MoveTowards(transform.position, position, speed * Time.deltaTime);
 
             // Only x and z come from the enemy's world position; the marker keeps its own height.
-            var x = GetComponent<Transform>().position.x;
             var pos = miniMapItem.position;
-            pos.x = x;
+            pos.x = transform.position.x;
+            pos.z = transform.position.z;
             miniMapItem.position = pos;
-
-            var z = GetComponent<Transform>().position.z;
-            var pos2 = miniMapItem.position;
-            pos2.z = z;
-            miniMapItem.position = pos2;
 
             // Waits one frame between steps.
             yield return null;

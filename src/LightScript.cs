@@ -27,8 +27,7 @@ public class LightScript : MonoBehaviour
 		globalsInstance = Globals.theControllerInstance;
 		if(null == globalsInstance)
 			globalsInstance = (Globals)Instantiate(globalsPrefab);
-		preferencesControllerInstance = (PreferencesController)globalsInstance.preferencesControllerInstance;
-		MusicController musicControllerInstance = (MusicController)globalsInstance.musicControllerInstance;
+		preferencesControllerInstance = globalsInstance.preferencesControllerInstance;
 	}
 
 	// Update is called once per frame
@@ -38,8 +37,6 @@ public class LightScript : MonoBehaviour
 		// Only x and z follow the drone. The minimap plane keeps its own height.
 		Vector3 minimapPosition = minimapPlane.position;
 		minimapPosition.x = this.transform.position.x;
-		minimapPlane.position = minimapPosition;
-		minimapPosition = minimapPlane.position;
 		minimapPosition.z = this.transform.position.z;
 		minimapPlane.position = minimapPosition;
 		minimapPlane.rotation = this.transform.rotation;
