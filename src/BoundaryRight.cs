@@ -35,32 +35,32 @@ public class BoundaryRight : MonoBehaviour
 	public void OnTriggerStay(Collider other)
 	{
 		Vector3 aircraftPos;
-		float cameraPosition, g, r, b;
+		float aircraftDepth, weight1, weight2, weight3;
 		count += 1;
 		// The fog is only recomputed on every second stay callback.
 		if(count >= 2)
 		{
 			count =0;
 			if (other.name == "PredatorB"){
-				g = Random.value/3;
-				r = Random.value/3;
+				weight1 = Random.value/3;
+				weight2 = Random.value/3;
 				// The three weights sum to 1, so the layers together reach the full strength while
 				// the mix of layers flickers each update.
-				b = 1 - g - r;
+				weight3 = 1 - weight1 - weight2;
 				
 				aircraftPos = other.transform.position;
 				// Depth past the edge is measured along negative x. At x = -3900 the strength is
 				// (3900 - 3500) / 400 = 1, and below 3500 it is negative.
-				cameraPosition = aircraftPos.x * -1;
+				aircraftDepth = -aircraftPos.x;
 				
 				Color fogColor1 = fog1.color;
-				fogColor1.a = (((cameraPosition - 3500)/400)* g);
+				fogColor1.a = (((aircraftDepth - 3500)/400)* weight1);
 				fog1.color = fogColor1;
 				Color fogColor2 = fog2.color;
-				fogColor2.a = (((cameraPosition - 3500)/400)* r);
+				fogColor2.a = (((aircraftDepth - 3500)/400)* weight2);
 				fog2.color = fogColor2;
 				Color fogColor3 = fog3.color;
-				fogColor3.a = (((cameraPosition - 3500)/400)*b);
+				fogColor3.a = (((aircraftDepth - 3500)/400)*weight3);
 				fog3.color = fogColor3;
 			}
 		}
@@ -68,17 +68,14 @@ public class BoundaryRight : MonoBehaviour
     
 	public void OnTriggerExit(Collider other)
 	{
-		int opacity = 0;
 		Color fogColor1 = fog1.color;
-		fogColor1.a = opacity;
+		fogColor1.a = 0;
 		fog1.color = fogColor1;
-		int opacity2 = 0;
 		Color fogColor2 = fog2.color;
-		fogColor2.a = opacity2;
+		fogColor2.a = 0;
 		fog2.color = fogColor2;
-		int opacity3 = 0;
 		Color fogColor3 = fog3.color;
-		fogColor3.a = opacity3;
+		fogColor3.a = 0;
 		fog3.color = fogColor3;
 	}
 }

@@ -33,31 +33,31 @@ public class BoundaryTop : MonoBehaviour
 	public void OnTriggerStay(Collider other)
 	{
 		Vector3 aircraftPos;
-        float cameraPosition, g, r, b;
+        float aircraftHeight, weight1, weight2, weight3;
 		count += 1;
 		if(count >= 2)
 		{
 			count =0;
 			if (other.name == "PredatorB"){
-				g = Random.value/3;
-				r = Random.value/3;
+				weight1 = Random.value/3;
+				weight2 = Random.value/3;
 				// The three weights sum to 1, so only the mix of layers flickers, not the total
 				// strength.
-				b = 1 - g - r;
+				weight3 = 1 - weight1 - weight2;
 				
 				aircraftPos = other.transform.position;
-				cameraPosition = aircraftPos.y;
+				aircraftHeight = aircraftPos.y;
 				
 				Color fogColor1 = fog1.color;
 				// At y = 790 the strength is (790 - 390) / 400 = 1. It grows past 1 higher up and
 				// is negative below 390.
-				fogColor1.a = (((cameraPosition - 390)/400)* g);
+				fogColor1.a = (((aircraftHeight - 390)/400)* weight1);
 				fog1.color = fogColor1;
 				Color fogColor2 = fog2.color;
-				fogColor2.a = (((cameraPosition - 390)/400)* r);
+				fogColor2.a = (((aircraftHeight - 390)/400)* weight2);
 				fog2.color = fogColor2;
 				Color fogColor3 = fog3.color;
-				fogColor3.a = (((cameraPosition - 390)/400)*b);
+				fogColor3.a = (((aircraftHeight - 390)/400)*weight3);
 				fog3.color = fogColor3;
 			}
 		}
@@ -68,17 +68,14 @@ public class BoundaryTop : MonoBehaviour
 	/// </summary>
 	public void OnTriggerExit(Collider other)
 	{
-		int opacity = 0;
 		Color fogColor1 = fog1.color;
-		fogColor1.a = opacity;
+		fogColor1.a = 0;
 		fog1.color = fogColor1;
-		int opacity2 = 0;
 		Color fogColor2 = fog2.color;
-		fogColor2.a = opacity2;
+		fogColor2.a = 0;
 		fog2.color = fogColor2;
-		int opacity3 = 0;
 		Color fogColor3 = fog3.color;
-		fogColor3.a = opacity3;
+		fogColor3.a = 0;
 		fog3.color = fogColor3;
 	}
 }
