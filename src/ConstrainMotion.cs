@@ -20,8 +20,6 @@ public class ConstrainMotion : MonoBehaviour
 
 		// Clear the free axes, so only the restrained axes' motion stays in v
 		if (xMotion) v.x = 0;
-		// Only the locked components stay in v. Subtracting v cancels just those and leaves the
-		// free axes untouched.
 		if (yMotion) v.y = 0;
 		if (zMotion) v.z = 0;
 

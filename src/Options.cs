@@ -25,7 +25,7 @@ public class Options : MonoBehaviour
 	
 	public GUISkin customWindow;
 	
-	private 	GUITexture	OptionsBackgoundGuiTexture = null;
+	private 	GUITexture	OptionsBackgroundGuiTexture = null;
 	
 	/// <summary>
 	/// A value of -1 means not yet captured. OnGUI snapshots the live values on its first pass
